@@ -59,19 +59,19 @@ public class InAppPurchaseManager : MonoBehaviour
             }
             else if (purchase.productId == allSkus[1])
             {
-                PlayerPrefs.SetInt (MyGameEnums.Total_Cash, 10000);
+                PlayerPrefs.SetInt (MyGameEnums.Total_Cash, PlayerPrefs.GetInt (MyGameEnums.Total_Cash) + 10000);
             }
             else if (purchase.productId == allSkus[2])
             {
-                PlayerPrefs.SetInt (MyGameEnums.Total_Cash, 20000);
+                PlayerPrefs.SetInt (MyGameEnums.Total_Cash, PlayerPrefs.GetInt (MyGameEnums.Total_Cash) + 20000);
 			}
             else if (purchase.productId == allSkus[3])
             {
-                PlayerPrefs.SetInt (MyGameEnums.Total_Cash, 40000);
+                PlayerPrefs.SetInt (MyGameEnums.Total_Cash, PlayerPrefs.GetInt (MyGameEnums.Total_Cash) + 40000);
 			}
             else if (purchase.productId == allSkus[4])
             {
-                PlayerPrefs.SetInt (MyGameEnums.Total_Cash, 80000);
+                PlayerPrefs.SetInt (MyGameEnums.Total_Cash, PlayerPrefs.GetInt (MyGameEnums.Total_Cash) + 80000);
 			}
 			else if(purchase.productId == allSkus[5])
             {
