@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public class MenuScene {
     public const float FrameLength = 1f / 16;
-    public readonly List<GameObject> objects = new List<GameObject>();
+    private readonly List<GameObject> objects = new List<GameObject>();
 
     public MenuScene() {
         Engine.Clear();

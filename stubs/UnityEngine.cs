@@ -132,19 +132,20 @@ namespace UnityEngine {
         public static void Log(object message) { Console.WriteLine(message); }
     }
 
-    /// <summary>What the player does in this frame, as the host sets it; cleared after each frame.</summary>
+    /// <summary>What the player does in this frame, as the host sets it; cleared after each frame. The
+    /// host has no keyboard, so no key is ever down.</summary>
     public static class Input {
         public static Vector3 mousePosition;
-        public static bool mouseDown, mouseUp, escapeDown;
+        public static bool mouseDown, mouseUp;
 
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
-        public static bool GetKeyDown(KeyCode key) { return key == KeyCode.Escape && escapeDown; }
+        public static bool GetKeyDown(KeyCode key) { return false; }
     }
 
     /// <summary>The engine's frame loop: Start, Update, then the Invokes that fall due.</summary>
     public static class Engine {
-        public static double time;
+        internal static double time;
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<Tuple<MonoBehaviour, string, double>> invokes = new List<Tuple<MonoBehaviour, string, double>>();
 
@@ -163,7 +164,7 @@ namespace UnityEngine {
                 invokes.Remove(due);
                 due.Item1.Call(due.Item2);
             }
-            Input.mouseDown = Input.mouseUp = Input.escapeDown = false;
+            Input.mouseDown = Input.mouseUp = false;
         }
 
         /// <summary>Drops every object, so that a new scene starts from nothing.</summary>
