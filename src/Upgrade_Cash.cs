@@ -86,52 +86,52 @@ public class Upgrade_Cash : MonoBehaviour {
     }
 
     /// <summary>
-    /// Only the pass where dind equals i moves any value. Get_Prefs still runs on all six passes.
+    /// Only the pass where pack equals i moves any value. Get_Prefs still runs on all six passes.
     /// An i outside 0 to 5 changes no balance.
     /// </summary>
     private void Check_CashToDone(int i) {
-        for (int dind = 0; dind < 6; dind++) {
-            if (dind < 3) {
-                if (dind == i) {
+        for (int pack = 0; pack < 6; pack++) {
+            if (pack < 3) {
+                if (pack == i) {
                     // Text_Up shows the gold spent and Text_Up2 the cash gained with a "+" prefix.
                     // Both run before the saved balances change.
                     Text_Up.myScript.TextUp(Menu_TheMission.myScript.Text_Gold, CashPrice[i]);
                     Text_Up2.myScript.TextUp(Menu_TheMission.myScript.Text_Money, Cash_Cont[i], "+");
-                    PlayerPrefs.SetInt(MyGameEnums.Total_Gold, PlayerPrefs.GetInt(MyGameEnums.Total_Gold) - CashPrice[dind]);
-                    PlayerPrefs.SetInt(MyGameEnums.Total_Cash, PlayerPrefs.GetInt(MyGameEnums.Total_Cash) + Cash_Cont[dind]);
+                    PlayerPrefs.SetInt(MyGameEnums.Total_Gold, PlayerPrefs.GetInt(MyGameEnums.Total_Gold) - CashPrice[pack]);
+                    PlayerPrefs.SetInt(MyGameEnums.Total_Cash, PlayerPrefs.GetInt(MyGameEnums.Total_Cash) + Cash_Cont[pack]);
                 }
-                else if (dind == i) {
+                else if (pack == i) {
                     Text_Up.myScript.TextUp(Menu_TheMission.myScript.Text_Gold, CashPrice[i]);
                     Text_Up2.myScript.TextUp(Menu_TheMission.myScript.Text_Money, Cash_Cont[i], "+");
-                    PlayerPrefs.SetInt(MyGameEnums.Total_Gold, PlayerPrefs.GetInt(MyGameEnums.Total_Gold) - CashPrice[dind]);
-                    PlayerPrefs.SetInt(MyGameEnums.Total_Cash, PlayerPrefs.GetInt(MyGameEnums.Total_Cash) + Cash_Cont[dind]);
+                    PlayerPrefs.SetInt(MyGameEnums.Total_Gold, PlayerPrefs.GetInt(MyGameEnums.Total_Gold) - CashPrice[pack]);
+                    PlayerPrefs.SetInt(MyGameEnums.Total_Cash, PlayerPrefs.GetInt(MyGameEnums.Total_Cash) + Cash_Cont[pack]);
                 }
-                else if (dind == i) {
+                else if (pack == i) {
                     Text_Up.myScript.TextUp(Menu_TheMission.myScript.Text_Gold, CashPrice[i]);
                     Text_Up2.myScript.TextUp(Menu_TheMission.myScript.Text_Money, Cash_Cont[i], "+");
-                    PlayerPrefs.SetInt(MyGameEnums.Total_Gold, PlayerPrefs.GetInt(MyGameEnums.Total_Gold) - CashPrice[dind]);
-                    PlayerPrefs.SetInt(MyGameEnums.Total_Cash, PlayerPrefs.GetInt(MyGameEnums.Total_Cash) + Cash_Cont[dind]);
+                    PlayerPrefs.SetInt(MyGameEnums.Total_Gold, PlayerPrefs.GetInt(MyGameEnums.Total_Gold) - CashPrice[pack]);
+                    PlayerPrefs.SetInt(MyGameEnums.Total_Cash, PlayerPrefs.GetInt(MyGameEnums.Total_Cash) + Cash_Cont[pack]);
                 }
                 Menu_TheMission.myScript.Get_Prefs();
             }
             else {
-                if (dind == i) {
+                if (pack == i) {
                     Text_Up.myScript.TextUp(Menu_TheMission.myScript.Text_Gold, CashPrice[i]);
                     Text_Up2.myScript.TextUp(Menu_TheMission.myScript.Text_Money, Cash_Cont[i], "+");
-                    PlayerPrefs.SetInt(MyGameEnums.Total_Gold, PlayerPrefs.GetInt(MyGameEnums.Total_Gold) - CashPrice[dind]);
-                    PlayerPrefs.SetInt(MyGameEnums.Total_Cash, PlayerPrefs.GetInt(MyGameEnums.Total_Cash) + Cash_Cont[dind]);
+                    PlayerPrefs.SetInt(MyGameEnums.Total_Gold, PlayerPrefs.GetInt(MyGameEnums.Total_Gold) - CashPrice[pack]);
+                    PlayerPrefs.SetInt(MyGameEnums.Total_Cash, PlayerPrefs.GetInt(MyGameEnums.Total_Cash) + Cash_Cont[pack]);
                 }
-                else if (dind == i) {
+                else if (pack == i) {
                     Text_Up.myScript.TextUp(Menu_TheMission.myScript.Text_Gold, CashPrice[i]);
                     Text_Up2.myScript.TextUp(Menu_TheMission.myScript.Text_Money, Cash_Cont[i], "+");
-                    PlayerPrefs.SetInt(MyGameEnums.Total_Gold, PlayerPrefs.GetInt(MyGameEnums.Total_Gold) - CashPrice[dind]);
-                    PlayerPrefs.SetInt(MyGameEnums.Total_Cash, PlayerPrefs.GetInt(MyGameEnums.Total_Cash) + Cash_Cont[dind]);
+                    PlayerPrefs.SetInt(MyGameEnums.Total_Gold, PlayerPrefs.GetInt(MyGameEnums.Total_Gold) - CashPrice[pack]);
+                    PlayerPrefs.SetInt(MyGameEnums.Total_Cash, PlayerPrefs.GetInt(MyGameEnums.Total_Cash) + Cash_Cont[pack]);
                 }
-                else if (dind == i) {
+                else if (pack == i) {
                     Text_Up.myScript.TextUp(Menu_TheMission.myScript.Text_Gold, CashPrice[i]);
                     Text_Up2.myScript.TextUp(Menu_TheMission.myScript.Text_Money, Cash_Cont[i], "+");
-                    PlayerPrefs.SetInt(MyGameEnums.Total_Gold, PlayerPrefs.GetInt(MyGameEnums.Total_Gold) - CashPrice[dind]);
-                    PlayerPrefs.SetInt(MyGameEnums.Total_Cash, PlayerPrefs.GetInt(MyGameEnums.Total_Cash) + Cash_Cont[dind]);
+                    PlayerPrefs.SetInt(MyGameEnums.Total_Gold, PlayerPrefs.GetInt(MyGameEnums.Total_Gold) - CashPrice[pack]);
+                    PlayerPrefs.SetInt(MyGameEnums.Total_Cash, PlayerPrefs.GetInt(MyGameEnums.Total_Cash) + Cash_Cont[pack]);
                 }
                 Menu_TheMission.myScript.Get_Prefs();
             }

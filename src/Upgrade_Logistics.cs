@@ -88,59 +88,59 @@ public class Upgrade_Logistics : MonoBehaviour {
     }
 
     private void Check_LogToDone(int i) {
-        for (int dsa = 0; dsa < 6; dsa++) {
-            // Indices below 3 add bullets and the rest add health packs. Only the pass where dsa
+        for (int item = 0; item < 6; item++) {
+            // Indices below 3 add bullets and the rest add health packs. Only the pass where item
             // equals i moves any value, but Get_Prefs runs on all six passes.
-            if (dsa < 3) {
-                if (dsa == i) {
+            if (item < 3) {
+                if (item == i) {
                     // The pop-up texts show the cash spent and the amount gained before the saved
                     // totals change.
                     Text_Up.myScript.TextUp(Menu_TheMission.myScript.Text_Money, LogisticsPrice[i]);
                     Text_Up2.myScript.TextUp(Menu_TheMission.myScript.Text_Bullets, Logistics_Cont[i], "+");
-                    PlayerPrefs.SetInt(MyGameEnums.Total_Cash, PlayerPrefs.GetInt(MyGameEnums.Total_Cash) - LogisticsPrice[dsa]);
-                    PlayerPrefs.SetInt(MyGameEnums.Total_Bullets, PlayerPrefs.GetInt(MyGameEnums.Total_Bullets) + Logistics_Cont[dsa]);
+                    PlayerPrefs.SetInt(MyGameEnums.Total_Cash, PlayerPrefs.GetInt(MyGameEnums.Total_Cash) - LogisticsPrice[item]);
+                    PlayerPrefs.SetInt(MyGameEnums.Total_Bullets, PlayerPrefs.GetInt(MyGameEnums.Total_Bullets) + Logistics_Cont[item]);
                     // The count is read back from PlayerPrefs after the write, so it shows the
                     // saved total.
                     Text_BulletCount.text = "" + PlayerPrefs.GetInt(MyGameEnums.Total_Bullets);
                 }
-                else if (dsa == i) {
+                else if (item == i) {
                     Text_Up.myScript.TextUp(Menu_TheMission.myScript.Text_Money, LogisticsPrice[i]);
                     Text_Up2.myScript.TextUp(Menu_TheMission.myScript.Text_Bullets, Logistics_Cont[i], "+");
-                    PlayerPrefs.SetInt(MyGameEnums.Total_Cash, PlayerPrefs.GetInt(MyGameEnums.Total_Cash) - LogisticsPrice[dsa]);
-                    PlayerPrefs.SetInt(MyGameEnums.Total_Bullets, PlayerPrefs.GetInt(MyGameEnums.Total_Bullets) + Logistics_Cont[dsa]);
+                    PlayerPrefs.SetInt(MyGameEnums.Total_Cash, PlayerPrefs.GetInt(MyGameEnums.Total_Cash) - LogisticsPrice[item]);
+                    PlayerPrefs.SetInt(MyGameEnums.Total_Bullets, PlayerPrefs.GetInt(MyGameEnums.Total_Bullets) + Logistics_Cont[item]);
                     Text_BulletCount.text = "" + PlayerPrefs.GetInt(MyGameEnums.Total_Bullets);
                 }
-                else if (dsa == i) {
+                else if (item == i) {
                     Text_Up.myScript.TextUp(Menu_TheMission.myScript.Text_Money, LogisticsPrice[i]);
                     Text_Up2.myScript.TextUp(Menu_TheMission.myScript.Text_Bullets, Logistics_Cont[i], "+");
-                    PlayerPrefs.SetInt(MyGameEnums.Total_Cash, PlayerPrefs.GetInt(MyGameEnums.Total_Cash) - LogisticsPrice[dsa]);
-                    PlayerPrefs.SetInt(MyGameEnums.Total_Bullets, PlayerPrefs.GetInt(MyGameEnums.Total_Bullets) + Logistics_Cont[dsa]);
+                    PlayerPrefs.SetInt(MyGameEnums.Total_Cash, PlayerPrefs.GetInt(MyGameEnums.Total_Cash) - LogisticsPrice[item]);
+                    PlayerPrefs.SetInt(MyGameEnums.Total_Bullets, PlayerPrefs.GetInt(MyGameEnums.Total_Bullets) + Logistics_Cont[item]);
                     Text_BulletCount.text = "" + PlayerPrefs.GetInt(MyGameEnums.Total_Bullets);
                 }
                 Menu_TheMission.myScript.Get_Prefs();
             }
             else {
-                if (dsa == i) {
+                if (item == i) {
                     Text_Up.myScript.TextUp(Menu_TheMission.myScript.Text_Money, LogisticsPrice[i]);
                     Text_Up2.myScript.TextUp(Menu_TheMission.myScript.Text_HealthPacks, Logistics_Cont[i], "+");
-                    PlayerPrefs.SetInt(MyGameEnums.Total_Cash, PlayerPrefs.GetInt(MyGameEnums.Total_Cash) - LogisticsPrice[dsa]);
-                    PlayerPrefs.SetInt(MyGameEnums.Total_HealthPacks, PlayerPrefs.GetInt(MyGameEnums.Total_HealthPacks) + Logistics_Cont[dsa]);
+                    PlayerPrefs.SetInt(MyGameEnums.Total_Cash, PlayerPrefs.GetInt(MyGameEnums.Total_Cash) - LogisticsPrice[item]);
+                    PlayerPrefs.SetInt(MyGameEnums.Total_HealthPacks, PlayerPrefs.GetInt(MyGameEnums.Total_HealthPacks) + Logistics_Cont[item]);
                     // The count is read back from PlayerPrefs after the write, so it shows the
                     // saved total.
                     Text_HealthPackCount.text = "" + PlayerPrefs.GetInt(MyGameEnums.Total_HealthPacks);
                 }
-                else if (dsa == i) {
+                else if (item == i) {
                     Text_Up.myScript.TextUp(Menu_TheMission.myScript.Text_Money, LogisticsPrice[i]);
                     Text_Up2.myScript.TextUp(Menu_TheMission.myScript.Text_HealthPacks, Logistics_Cont[i], "+");
-                    PlayerPrefs.SetInt(MyGameEnums.Total_Cash, PlayerPrefs.GetInt(MyGameEnums.Total_Cash) - LogisticsPrice[dsa]);
-                    PlayerPrefs.SetInt(MyGameEnums.Total_HealthPacks, PlayerPrefs.GetInt(MyGameEnums.Total_HealthPacks) + Logistics_Cont[dsa]);
+                    PlayerPrefs.SetInt(MyGameEnums.Total_Cash, PlayerPrefs.GetInt(MyGameEnums.Total_Cash) - LogisticsPrice[item]);
+                    PlayerPrefs.SetInt(MyGameEnums.Total_HealthPacks, PlayerPrefs.GetInt(MyGameEnums.Total_HealthPacks) + Logistics_Cont[item]);
                     Text_HealthPackCount.text = "" + PlayerPrefs.GetInt(MyGameEnums.Total_HealthPacks);
                 }
-                else if (dsa == i) {
+                else if (item == i) {
                     Text_Up.myScript.TextUp(Menu_TheMission.myScript.Text_Money, LogisticsPrice[i]);
                     Text_Up2.myScript.TextUp(Menu_TheMission.myScript.Text_HealthPacks, Logistics_Cont[i], "+");
-                    PlayerPrefs.SetInt(MyGameEnums.Total_Cash, PlayerPrefs.GetInt(MyGameEnums.Total_Cash) - LogisticsPrice[dsa]);
-                    PlayerPrefs.SetInt(MyGameEnums.Total_HealthPacks, PlayerPrefs.GetInt(MyGameEnums.Total_HealthPacks) + Logistics_Cont[dsa]);
+                    PlayerPrefs.SetInt(MyGameEnums.Total_Cash, PlayerPrefs.GetInt(MyGameEnums.Total_Cash) - LogisticsPrice[item]);
+                    PlayerPrefs.SetInt(MyGameEnums.Total_HealthPacks, PlayerPrefs.GetInt(MyGameEnums.Total_HealthPacks) + Logistics_Cont[item]);
                     Text_HealthPackCount.text = "" + PlayerPrefs.GetInt(MyGameEnums.Total_HealthPacks);
                 }
                 Menu_TheMission.myScript.Get_Prefs();
