@@ -15,8 +15,7 @@ public class InAppPurchaseManager : MonoBehaviour
 	void Start()
 	{
 		
-			string[] p = new string[]{"1","2","3"};
-			PlayerPrefsX.SetStringArray("pricesArrayKey",p);
+			PlayerPrefsX.SetStringArray(pricesArrayKey,new string[]{"1","2","3"});
 		string publicKey = "your public key from the Android developer portal here";
 		publicKey = "YOUR_GOOGLE_PLAY_PUBLIC_KEY";
 		GoogleIAB.init (publicKey);
