@@ -21,7 +21,7 @@ public class Upgrade_Bullions : MonoBehaviour {
         Panels = new List<Component>(Panel_Obj.GetComponentsInChildren(typeof(GUITexture)));
         Btn_Buys = new List<Component>(Btn_Buy_Obj.GetComponentsInChildren(typeof(GUITexture)));
 
-        for (int i = 0; i < (BuyPrices.Length); ++i) {
+        for (int i = 0; i < BuyPrices.Length; ++i) {
         }
     }
 
